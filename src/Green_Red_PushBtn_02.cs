@@ -249,14 +249,14 @@ namespace ValroVo.CustomLogic
         {
             if (ScreenTagChanging == null)
             {
-                ScreenTagChanging += new Graphics.ScreenTagChangingHandler(handler);
+                ScreenTagChanging += handler;
                 return;
             }
 
             // Removing any delegate with the same method and target first means a repeated
             // registration leaves exactly one copy of that handler.
             UnregisterOnScreenTagChanging(handler);
-            ScreenTagChanging += new Graphics.ScreenTagChangingHandler(handler);
+            ScreenTagChanging += handler;
         }
 
         public void UnregisterOnScreenTagChanging(Graphics.ScreenTagChangingHandler handler)
@@ -266,8 +266,7 @@ namespace ValroVo.CustomLogic
                 foreach (Delegate del in ScreenTagChanging.GetInvocationList())
                 {
                     // Matching on Method and Target rather than delegate equality also removes
-                    // wrapper delegates built around the same handler, as the Register methods
-                    // create.
+                    // other delegates built on the same method and target.
                     if (del.Method == handler.Method && del.Target == handler.Target)
                     {
                         ScreenTagChanging -= (Graphics.ScreenTagChangingHandler)del;
@@ -289,12 +288,12 @@ namespace ValroVo.CustomLogic
         {
             if (ScreenTagChanged == null)
             {
-                ScreenTagChanged += new Graphics.ScreenTagChangedHandler(handler);
+                ScreenTagChanged += handler;
                 return;
             }
 
             UnregisterOnScreenTagChanged(handler);
-            ScreenTagChanged += new Graphics.ScreenTagChangedHandler(handler);
+            ScreenTagChanged += handler;
         }
 
         public void UnregisterOnScreenTagChanged(Graphics.ScreenTagChangedHandler handler)
