@@ -9,7 +9,7 @@ namespace Graphics
 
     public delegate void ScreenTagChangedHandler(string screenTag);
 
-    // How the runtime holds every screen's logic; the scripts it calls by name.
+    // How the runtime holds every screen's logic; it calls the scripts by name, not through this.
     public interface IDocumentLogic
     {
         IGDocumentWrapper Document { set; }
