@@ -343,8 +343,7 @@ namespace ValroVo.CustomLogic
         public ITagProperty[] GetTagsbfc09901_6d5d_4a2b_81a0_1da4402c03bc()
         {
             // Returns an empty array, never null: the script reads no tags other than screen tags.
-            ITagProperty[] TagArray = new ITagProperty[0];
-            return TagArray;
+            return new ITagProperty[0];
         }
 
         public ITagProperty[] GetScreenTagsbfc09901_6d5d_4a2b_81a0_1da4402c03bc()
@@ -370,8 +369,7 @@ namespace ValroVo.CustomLogic
         }
         public ITagProperty[] GetTagsb5fee515_0571_4aa0_bebe_74cd1e63d374()
         {
-            ITagProperty[] TagArray = new ITagProperty[0];
-            return TagArray;
+            return new ITagProperty[0];
         }
 
         public ITagProperty[] GetScreenTagsb5fee515_0571_4aa0_bebe_74cd1e63d374()
