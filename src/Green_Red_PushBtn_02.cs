@@ -223,7 +223,7 @@ namespace ValroVo.CustomLogic
                 // The screen tag name before the first dot, with every '#' removed, picks the
                 // wrapper; only the last '/'-separated segment of its bound name is kept. Example:
                 // "#bValue.Quality" bound to "Area/Line/Motor1" gives runname "Motor1.Quality".
-                string runname = getScreenTag(vars[0].Replace('#'.ToString(),""))._Name.Split('/').Last();
+                string runname = getScreenTag(vars[0].Replace("#",""))._Name.Split('/').Last();
                 if (vars.Length > 1)
                 {
                     for (int i = 1; i < vars.Length; i++)
